@@ -13,6 +13,11 @@ namespace Solmevio.Focus
             Ui.Styles();
             Ui.Theme(false);
             var dark = false;
+            Action<bool> theme = value =>
+            {
+                dark = value;
+                Ui.Theme(value);
+            };
 
             var window = new Window
             {
@@ -37,17 +42,13 @@ namespace Solmevio.Focus
                 // Cancelling or closing the dialog returns null and keeps the old title.
                 if (name != null) title.Text = name;
             }, "rename"));
-            row.Children.Add(Ui.IconButton("\uE706", "Сменить тему", () =>
-            {
-                dark = !dark;
-                Ui.Theme(dark);
-            }, "theme"));
+            row.Children.Add(Ui.IconButton("\uE706", "Сменить тему", () => theme(!dark), "theme"));
 
             var card = Ui.Card(panel, 12, "Card");
             card.Margin = new Thickness(18);
             var menu = new ContextMenu();
-            menu.Items.Add(Ui.Item("Светлая тема", () => { dark = false; Ui.Theme(false); }));
-            menu.Items.Add(Ui.Item("Тёмная тема", () => { dark = true; Ui.Theme(true); }));
+            menu.Items.Add(Ui.Item("Светлая тема", () => theme(false)));
+            menu.Items.Add(Ui.Item("Тёмная тема", () => theme(true)));
             card.ContextMenu = menu;
             window.Content = card;
 
