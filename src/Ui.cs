@@ -102,7 +102,7 @@ namespace Solmevio.Focus
 
         public static ImageSource Logo()
         {
-            var dg = new System.Windows.Media.DrawingGroup();
+            var dg = new DrawingGroup();
             // Disposing the context commits the drawing to the group, which must happen before the
             // image is built and frozen.
             using (var dc = dg.Open())
@@ -110,19 +110,19 @@ namespace Solmevio.Focus
                 // The logo is drawn on a 64×64 canvas. Each of the eight strokes is 9 units long,
                 // making four corner brackets with 14-unit gaps between them (25 to 39) around a
                 // dot of radius 5 at the centre.
-                dc.DrawRoundedRectangle(Brush("#172F29"), null, new System.Windows.Rect(0, 0, 64, 64), 14, 14);
-                var pen = new System.Windows.Media.Pen(Brush("#8CE8B0"), 4);
+                dc.DrawRoundedRectangle(Brush("#172F29"), null, new Rect(0, 0, 64, 64), 14, 14);
+                var pen = new Pen(Brush("#8CE8B0"), 4);
                 pen.StartLineCap = PenLineCap.Round;
                 pen.EndLineCap = PenLineCap.Round;
-                dc.DrawLine(pen, new System.Windows.Point(16, 25), new System.Windows.Point(16, 16));
-                dc.DrawLine(pen, new System.Windows.Point(16, 16), new System.Windows.Point(25, 16));
-                dc.DrawLine(pen, new System.Windows.Point(39, 16), new System.Windows.Point(48, 16));
-                dc.DrawLine(pen, new System.Windows.Point(48, 16), new System.Windows.Point(48, 25));
-                dc.DrawLine(pen, new System.Windows.Point(48, 39), new System.Windows.Point(48, 48));
-                dc.DrawLine(pen, new System.Windows.Point(48, 48), new System.Windows.Point(39, 48));
-                dc.DrawLine(pen, new System.Windows.Point(25, 48), new System.Windows.Point(16, 48));
-                dc.DrawLine(pen, new System.Windows.Point(16, 48), new System.Windows.Point(16, 39));
-                dc.DrawEllipse(Brush("#8CE8B0"), null, new System.Windows.Point(32, 32), 5, 5);
+                dc.DrawLine(pen, new Point(16, 25), new Point(16, 16));
+                dc.DrawLine(pen, new Point(16, 16), new Point(25, 16));
+                dc.DrawLine(pen, new Point(39, 16), new Point(48, 16));
+                dc.DrawLine(pen, new Point(48, 16), new Point(48, 25));
+                dc.DrawLine(pen, new Point(48, 39), new Point(48, 48));
+                dc.DrawLine(pen, new Point(48, 48), new Point(39, 48));
+                dc.DrawLine(pen, new Point(25, 48), new Point(16, 48));
+                dc.DrawLine(pen, new Point(16, 48), new Point(16, 39));
+                dc.DrawEllipse(Brush("#8CE8B0"), null, new Point(32, 32), 5, 5);
             }
             var img = new DrawingImage(dg);
             // A frozen image is read-only and can be shared between threads. Each call still
