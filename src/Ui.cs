@@ -18,18 +18,18 @@ namespace Solmevio.Focus
 
         public static void Theme(bool dark)
         {
-            var r = Application.Current.Resources;
+            var resources = Application.Current.Resources;
             // Keys and both palettes are matched by index, so each palette must list exactly one
             // value per key, in the same order. A missing value throws IndexOutOfRangeException
             // partway through and leaves a mix of old and new brushes.
             string[] keys = { "Bg", "Panel", "Card", "Text", "Muted", "Line", "Hover", "Accent", "AccentText" };
-            string[] v = dark
+            string[] values = dark
                 ? new[] { "#111C19", "#172620", "#20372E", "#F0F5F1", "#A5B9AD", "#34483D", "#2D483B", "#8CE8B0", "#10281B" }
                 : new[] { "#F5F8F1", "#E2ECD8", "#FFFFFF", "#172A1E", "#59705F", "#C2D2B7", "#CEE0C2", "#245D3B", "#FFFFFF" };
             // This replaces entries in the application resources, so only elements bound with
             // DynamicResource or SetResourceReference repaint. Anything that captured a brush
             // statically keeps the old colour.
-            for (int i = 0; i < keys.Length; i++) r[keys[i]] = Brush(v[i]);
+            for (int i = 0; i < keys.Length; i++) resources[keys[i]] = Brush(values[i]);
         }
 
         public static void Styles()
