@@ -1,6 +1,7 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Media;
 
 namespace Solmevio.Focus
 {
@@ -11,20 +12,20 @@ namespace Solmevio.Focus
         {
             var app = new Application();
             Ui.Styles();
-            Ui.Theme(false);
             var dark = false;
             Action<bool> theme = value =>
             {
                 dark = value;
                 Ui.Theme(value);
             };
+            theme(false);
 
             var window = new Window
             {
                 Title = "Фокус",
                 Width = 480,
                 Height = 240,
-                FontFamily = new System.Windows.Media.FontFamily("Segoe UI"),
+                FontFamily = new FontFamily("Segoe UI"),
                 FontSize = 14,
                 Icon = Ui.Logo()
             };
